@@ -459,11 +459,11 @@ public class GameManager : MonoBehaviour {
 
 			case 10:
 				
-				levelType = levels.Treacherous;
-				levelParmActualization(treachCfg.enemies, treachCfg.maxInLine, treachCfg.speed, treachCfg.spawn);
+				levelType = levels.CenterOfHell;
+				levelParmActualization(centerCfg.enemies, centerCfg.maxInLine, centerCfg.speed, centerCfg.spawn);
 				levelsSpeedIncrease();
 				spawnLife = true;
-				Debug.Log("treacherous enemy "+ actualEnemiesInLevel);
+				Debug.Log("center of hell enemy "+ actualEnemiesInLevel);
 				
 				break;	
 			
