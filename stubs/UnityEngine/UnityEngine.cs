@@ -312,9 +312,7 @@ public static class Engine {
 			if (World.woken.Contains(b) && b.gameObject.active && World.started.Add(b)) World.Call(b, "Start");
 		}
 
-		foreach (MonoBehaviour b in World.Behaviours(null)) {
-			if (World.started.Contains(b) && b.gameObject.active) World.Call(b, "Update");
-		}
+		World.CallStarted("Update");
 
 		foreach (Routine r in World.routines.ToList()) {
 			if (!World.objects.Contains(r.owner.gameObject)) World.routines.Remove(r);
@@ -342,9 +340,7 @@ public static class Engine {
 
 		List<string> shown = screen;
 		screen = new List<string>();
-		foreach (MonoBehaviour b in World.Behaviours(null)) {
-			if (World.started.Contains(b) && b.gameObject.active) World.Call(b, "OnGUI");
-		}
+		World.CallStarted("OnGUI");
 		if (!screen.SequenceEqual(shown)) {
 			Debug.Log("screen at " + Time.time.ToString("0.00") + " s:");
 			foreach (string line in screen) Debug.Log("  " + line);
@@ -390,6 +386,13 @@ file static class World {
 
 	public static List<Collider> Colliders() {
 		return components.OfType<Collider>().Where(c => c.gameObject.active).ToList();
+	}
+
+	// The method of every started behaviour of an active object, creation order, over a copy of the list.
+	public static void CallStarted(string method) {
+		foreach (MonoBehaviour b in Behaviours(null)) {
+			if (started.Contains(b) && b.gameObject.active) Call(b, method);
+		}
 	}
 
 	// Awake the first time, then OnEnable.
