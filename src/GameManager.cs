@@ -298,7 +298,7 @@ public class GameManager : MonoBehaviour {
 		lives = 3;
 		powers = 0.1f;
 		enemies = 0.9f;
-		addLives = 0.01f;
+		addLives = 0.05f;
 		maxEnemiesInLine = 1;
 		actualEnemiesInLevel = 0;
 		
