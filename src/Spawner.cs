@@ -76,7 +76,7 @@ public class Spawner : MonoBehaviour {
 			for (int i=0; i < gManager.maxEnemiesInLine; i++) {
 				int randomNumber = Random.Range(0,5);
 				if(spawn[randomNumber].isEnabled) {
-					GameObject Enemys = enemyPool.Spawn(spawn[randomNumber].SpawnPoint.position, spawn[randomNumber].SpawnPoint.rotation);
+					enemyPool.Spawn(spawn[randomNumber].SpawnPoint.position, spawn[randomNumber].SpawnPoint.rotation);
 					spawn[randomNumber].isEnabled = false;
 					
 					StartCoroutine(waitForEnabled(randomNumber));
