@@ -345,8 +345,8 @@ public class GameManager : MonoBehaviour {
 	public void levelActualization () {
 		
 		actualEnemiesInLevel--;
-		Speed = Speed +=speedIncrease;
-		spawnRate = spawnRate -= SpawnRateIncrease;
+		Speed += speedIncrease;
+		spawnRate -= SpawnRateIncrease;
 		
 		if (actualEnemiesInLevel < 1 && lives !=0 && actualLevel != 10 ) {
 			actualLevel++;
