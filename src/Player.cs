@@ -71,7 +71,7 @@ public class Player : MonoBehaviour {
 		gManager.gOver();
 	}
 	
-	void Movment2 () {  
+	void Movement () {  
 		if(controlls.right && track < allTracks) {       
 			if(Time.time > nextJump) {
 				nextJump = Time.time+jumpRate;
@@ -124,7 +124,7 @@ public class Player : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(canControll) {
-			Movment2();			
+			Movement();			
 			
 		}
 		
