@@ -34,7 +34,7 @@ public class Spawner : MonoBehaviour {
 	[System.NonSerialized]
 	private GameManager gManager;
 	
-	private bool ontTwoTreeStart = false;
+	private bool oneTwoThreeStart = false;
 	
 	public bool gameStart;
 	
@@ -65,7 +65,7 @@ public class Spawner : MonoBehaviour {
 		enemyPool = Breed.Instance().Create("EnemiesPool", Enemy);
 		enemyPool.Preload(15);
 		
-		ontTwoTreeStart = true;
+		oneTwoThreeStart = true;
 		
 	}
 	
@@ -93,7 +93,7 @@ public class Spawner : MonoBehaviour {
 	
 	void Update () {
 		
-		if(ontTwoTreeStart && gameStart) {
+		if(oneTwoThreeStart && gameStart) {
 			Spawning();
 		}
 	}
