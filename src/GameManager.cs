@@ -85,7 +85,7 @@ public class GameManager : MonoBehaviour {
 		[System.NonSerialized]
 		public float spawn = 0.34f;
 	}
-	public AvariciousConfig avatiCfg;
+	public AvariciousConfig avariCfg;
 	
 	[System.Serializable]
 	public class WrathfulConfig {
@@ -202,9 +202,9 @@ public class GameManager : MonoBehaviour {
 		}
 				
 		if(actualLevel == 5){
-			previousCfg.enemies = avatiCfg.enemies;		
-			previousCfg.speed = avatiCfg.speed;
-			previousCfg.spawn = avatiCfg.spawn;
+			previousCfg.enemies = avariCfg.enemies;		
+			previousCfg.speed = avariCfg.speed;
+			previousCfg.spawn = avariCfg.spawn;
 		}
 		
 		if(actualLevel == 6){
@@ -395,7 +395,7 @@ public class GameManager : MonoBehaviour {
 			case 4:
 				
 				levelType = levels.Avaricious;
-				levelParmActualization(avatiCfg.enemies, avatiCfg.maxInLine, avatiCfg.speed, avatiCfg.spawn);
+				levelParmActualization(avariCfg.enemies, avariCfg.maxInLine, avariCfg.speed, avariCfg.spawn);
 				levelsSpeedIncrease();
 				spawnLife = true;
 				Debug.Log("avaricious enemy "+ actualEnemiesInLevel);				
